@@ -103,9 +103,10 @@ namespace CustomerScreen {
             try {
                 string sDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
                 if (Environment.OSVersion.Platform != PlatformID.WinCE) {
-                    // CodeBase is a URI, so its directory starts with "file:\"; dropping those 6
-                    // characters leaves a plain path such as C:\App.
-                    sDir = sDir.Substring(6);
+                    // CodeBase is a URI, so its directory starts with "file:\" on Windows and
+                    // "file:" on Unix; dropping those 6 or 5 characters leaves a plain path such
+                    // as C:\App or /opt/App.
+                    sDir = sDir.Substring(Environment.OSVersion.Platform == PlatformID.Unix ? 5 : 6);
                 }
                 return sDir;
             }
