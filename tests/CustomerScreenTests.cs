@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Garverio.IO;
 using CustomerScreen;
 using Xunit;
 
@@ -38,6 +41,13 @@ namespace Tests {
         public void ResourceImageByName() {
             Assert.NotNull(AppCore.GetResourceImage("Logo"));
             Assert.Null(AppCore.GetResourceImage("Missing"));
+        }
+
+        [Fact]
+        public void ActiveLogWritesTimeStampedLines() {
+            string sPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "Log", "test.txt");
+            new LogManager(true, true, sPath).Add("started");
+            Assert.Matches(new Regex(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d started$"), File.ReadAllLines(sPath).Single());
         }
     }
 }
