@@ -45,6 +45,7 @@ namespace Garverio.LaserSol {
 			foreach (IBTService service in Sol.Bluetooth.BTServices) {
 				if (service is IBeltPrinter) {
 					_beltPrinter = (IBeltPrinter)service;
+					CreateBluetoothMacros();
 					return;
 				}
 			}
