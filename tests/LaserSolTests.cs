@@ -51,14 +51,14 @@ namespace Tests {
             bool bCompleted = false;
             string[] sLines = PrintBill("", true, (sender, e) => bCompleted = true);
             Assert.True(bCompleted);
-            Assert.Contains("TAV: TAV 7.1", sLines);
+            Assert.Contains("TAV: 7.1", sLines);
             Assert.Contains("1   Acqua minerale natur  $2.00\r", sLines);
             Assert.Contains("2                  Pizza  $7.00\r", sLines);
             Assert.Contains("TOTALE: $9.00", sLines);
             Assert.Contains("Cam.: Anna \r", sLines);
 
-            Assert.Contains("TAV: TAV 7.3", PrintBill("3", true, null));
-            Assert.Contains("TAV: TAV 7", PrintBill("3", false, null));
+            Assert.Contains("TAV: 7.3", PrintBill("3", true, null));
+            Assert.Contains("TAV: 7", PrintBill("3", false, null));
         }
 
         [Fact]

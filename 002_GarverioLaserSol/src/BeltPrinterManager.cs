@@ -82,9 +82,9 @@ namespace Garverio.LaserSol {
 				// Only an empty reference falls back to the main bill reference; a null one is
 				// passed to the format as is.
 				string billRef = (table.CurrentBillRef != String.Empty ? table.CurrentBillRef : AppDefinitions.DEF_MAIN_BILL_REF);
-				bill = String.Format("TAV {0}.{1}", table.Description, billRef);
+				bill = String.Format("{0}.{1}", table.Description, billRef);
 			} else {
-				bill = String.Format("TAV {0}", table.Description);
+				bill = table.Description;
 			}
 			_beltPrinterJob.Commands.PaperFeed(80);
 			_beltPrinterJob.Commands.PrintText(String.Format("TAV: {0}", bill));
@@ -129,7 +129,7 @@ namespace Garverio.LaserSol {
 		/// Print out the active job
 		/// </summary>
 		public void PrintOutCurrentJob() {
-			if (this._beltPrinter != null) {
+			if (this._beltPrinterJob != null) {
 				// print the bill
 				this._beltPrinterJob.Commands.PrintOutJob();
 			}
@@ -139,7 +139,7 @@ namespace Garverio.LaserSol {
 		/// Close the current job
 		/// </summary>
 		public void CloseCurrentJob() {
-			if (this._beltPrinter != null) {
+			if (this._beltPrinterJob != null) {
 				// close the print job
 				this._beltPrinterJob.Close();
 			}
