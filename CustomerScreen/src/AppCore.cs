@@ -74,8 +74,8 @@ namespace CustomerScreen {
             if (!bFileExist) {
                 IniFile sFile = new IniFile(GetSettingsFilePath());
                 sFile.SetValue("LocalPort", Constants.DEF_LOCAL_PORT);
-                sFile.SetValue("ScreenIndex", 1);
-                sFile.SetValue("LogFileActive", 0);
+                sFile.SetValue("ScreenIndex", Constants.DEF_SCREEN_INDEX);
+                sFile.SetValue("LogFileActive", Constants.DEF_LOG_ACTIVE);
                 sFile.SetValue("LimitMouseArea", 1);
                 return sFile;
             }
@@ -134,8 +134,7 @@ namespace CustomerScreen {
 
         public static string GetProgramVersion() {
             try {
-                String sVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                return sVersion;
+                return Assembly.GetExecutingAssembly().GetName().Version.ToString();
             }
             catch (Exception exc) {
                 LogManager.Add("AppCore.GetProgramVersion: " + exc.Message);
