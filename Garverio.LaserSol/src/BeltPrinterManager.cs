@@ -104,8 +104,8 @@ namespace Garverio.LaserSol {
 				// Example: price 3.50 and amount 2 give a 7.00 line subtotal. The bill total is
 				// taken from the caller, not summed from these lines.
 				decimal subtotal = order.Price * order.Amount;
-				string bPrintString = String.Format("{0,-3} {1,"+maxLength.ToString()+"} {2,6:C}\r", order.Amount, description, subtotal);
-				_beltPrinterJob.Commands.PrintText(bPrintString);
+				string printString = String.Format("{0,-3} {1,"+maxLength.ToString()+"} {2,6:C}\r", order.Amount, description, subtotal);
+				_beltPrinterJob.Commands.PrintText(printString);
 			}
 			
 			_beltPrinterJob.Commands.SelectFont(0, 0, BeltPrinterFontSize.Small, BeltPrinterFontSize.Large, BeltPrinterFontRotation.Deg0, 1);
